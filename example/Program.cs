@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SWS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -89,7 +88,7 @@ static class Program {
 
     static void ShowPassengers(List<GameObject> passengers) {
         Console.WriteLine("  " + string.Join(", ", passengers.Select(p => p.name + " "
-            + (!p.activeSelf ? "hidden" : p.GetComponent<splineMove>().enabled && p.GetComponent<Animator>().GetBool("walk") ? "walking" : "standing"))));
+            + (!p.activeSelf ? "hidden" : Scenes.Walking(p) ? "walking" : "standing"))));
     }
 
     static string On(GameObject go) {

@@ -49,9 +49,9 @@ public static class Scenes {
         GameObject tagged = n == 6 ? level.car : Child("Collider", body);
         tagged.tag = "Player";
         level.carCollider = tagged.AddComponent<Collider>();
-        level.car.AddComponent<RCC_CameraConfig>();
+        RCC_CameraConfig cameraConfig = level.car.AddComponent<RCC_CameraConfig>();
         level.carCamera = new GameObject("Camera").AddComponent<RCC_Camera>();
-        level.car.GetComponent<RCC_CameraConfig>().SetCameraSettings();
+        cameraConfig.SetCameraSettings();
 
         level.panel = Inactive("LevelCompletePanel");
         new GameObject("GameManager").AddComponent<GameManager>().levelCompletePanel = level.panel;
@@ -115,6 +115,13 @@ public static class Scenes {
             if (named.TryGetValue(field.Name, out object value))
                 field.SetValue(script, value);
         return passengers;
+    }
+
+    // On its way: shown, its walker on and its Animator walking, not standing.
+    public static bool Walking(GameObject passenger) {
+        Animator animator = passenger.GetComponent<Animator>();
+        return passenger.activeSelf && (passenger.transform.parent ?? passenger.transform).gameObject.activeSelf
+            && passenger.GetComponent<splineMove>().enabled && !animator.GetBool("stand") && animator.GetBool("walk");
     }
 
     static Type Script(string name) {

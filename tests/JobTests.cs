@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using SWS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -34,12 +33,6 @@ public class JobTests {
 
     static GameObject Lock(Button button) {
         return button.transform.Find("lock").gameObject;
-    }
-
-    static bool Walking(GameObject passenger) {
-        Animator animator = passenger.GetComponent<Animator>();
-        return passenger.activeSelf && (passenger.transform.parent ?? passenger.transform).gameObject.activeSelf
-            && passenger.GetComponent<splineMove>().enabled && !animator.GetBool("stand") && animator.GetBool("walk");
     }
 
     static void AssertCar(LevelScene level, RigidbodyConstraints constraints, bool drivable) {
@@ -111,14 +104,14 @@ public class JobTests {
         Host.Play(Host.FrameTime);
         level.pickpoint.SendMessage("OnTriggerEnter", new GameObject("Other").AddComponent<Collider>());
         AssertCar(level, RigidbodyConstraints.None, true);
-        Assert.DoesNotContain(level.pickupPassengers, Walking);
+        Assert.DoesNotContain(level.pickupPassengers, Scenes.Walking);
 
         level.pickpoint.SendMessage("OnTriggerEnter", level.carCollider);
         Assert.Equal(level.pickpoint.transform.position, level.car.transform.position);
         Assert.Equal(level.pickpoint.transform.rotation, level.car.transform.rotation);
         AssertCar(level, RigidbodyConstraints.FreezeAll, false);
         Assert.False(level.pickpoint.GetComponent<MeshRenderer>().enabled);
-        Assert.All(level.pickupPassengers, p => Assert.True(Walking(p)));
+        Assert.All(level.pickupPassengers, p => Assert.True(Scenes.Walking(p)));
         Assert.Equal(n == 1, level.tempCamera.activeSelf);
 
         Host.Play(4.98f);
@@ -149,9 +142,9 @@ public class JobTests {
         var boarded = level.dropPassengers.Take(n < 6 ? level.pickupPassengers.Count : 1).ToList();
 
         Host.Play(0.98f);
-        Assert.DoesNotContain(boarded, Walking);
+        Assert.DoesNotContain(boarded, Scenes.Walking);
         Host.Play(0.02f);
-        Assert.All(boarded, p => Assert.True(Walking(p)));
+        Assert.All(boarded, p => Assert.True(Scenes.Walking(p)));
         Host.Play(2.98f);
         Assert.False(level.panel.activeSelf);
         Host.Play(0.02f);
