@@ -7,13 +7,13 @@ using UnityEngine.SceneManagement;
 public class Loading : MonoBehaviour {
     // Use this for initialization
     void Start() {
-        StartCoroutine(LoadinGCircle());
+        StartCoroutine(LoadingCircle());
     }
 
     /// <summary>
     /// Only waits three seconds and logs; no scene is loaded here.
     /// </summary>
-    IEnumerator LoadinGCircle() {
+    IEnumerator LoadingCircle() {
 
         yield return new WaitForSeconds(3);
         print("Called");
