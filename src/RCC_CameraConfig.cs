@@ -6,7 +6,6 @@ using UnityEngine;
 [AddComponentMenu("ValvoLor Games/Realistic Car Controller/Camera/Auto Camera Config")]
 public class RCC_CameraConfig : MonoBehaviour {
 
-    private Bounds combinedBounds;
     public bool automatic = true;
     public float distance = 10f;
     public float height = 5f;
@@ -64,8 +63,7 @@ public class RCC_CameraConfig : MonoBehaviour {
             }
         }
 
-        var max = Mathf.Max(combinedBounds.extents.x, combinedBounds.extents.y, combinedBounds.extents.z);
-        return max;
+        return Mathf.Max(combinedBounds.extents.x, combinedBounds.extents.y, combinedBounds.extents.z);
 
     }
 
