@@ -9,12 +9,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job (../shared/JOBS.md), through the game's scripts joined as the example joins
-/// them. The engine stand-in is static: each test starts from a fresh scene and cleared PlayerPrefs.
+/// One test for each thing the game does, through the game's scripts joined as the example
+/// joins them. The engine stand-in is static: each test starts from a fresh scene and cleared
+/// PlayerPrefs.
 /// </summary>
-public class JobTests {
+public class GameTests {
 
-    public JobTests() {
+    public GameTests() {
         PlayerPrefs.DeleteAll();
         SceneManager.LoadScene("Test");
     }
@@ -76,7 +77,7 @@ public class JobTests {
         Assert.Equal(1, Preferences.Instance.Level);
         Host.Play(0.08f);
         Assert.Equal("LevelSelection", SceneManager.GetActiveScene().name);
-        Host.Play(0.02f);
+        Host.Play(Host.FrameTime);
         Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
 
         Scenes.Menu().btn_back();
@@ -95,7 +96,7 @@ public class JobTests {
     public void LoadingScreenLogsAfterThreeSeconds() {
         new GameObject("Loading").AddComponent<Loading>();
         Assert.DoesNotContain("Called", Logged(() => Host.Play(2.98f)));
-        Assert.Contains("Called", Logged(() => Host.Play(0.02f)));
+        Assert.Contains("Called", Logged(() => Host.Play(Host.FrameTime)));
     }
 
     [Theory, InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5)]
@@ -120,7 +121,7 @@ public class JobTests {
         AssertCar(level, RigidbodyConstraints.FreezeAll, false);
         Assert.False(level.droppoint.activeSelf);
 
-        Host.Play(0.02f);
+        Host.Play(Host.FrameTime);
         AssertCar(level, RigidbodyConstraints.None, true);
         Assert.False(level.pickpoint.activeSelf);
         Assert.True(level.droppoint.activeSelf && level.dropstation.activeSelf);
@@ -143,11 +144,11 @@ public class JobTests {
 
         Host.Play(0.98f);
         Assert.DoesNotContain(boarded, Scenes.Walking);
-        Host.Play(0.02f);
+        Host.Play(Host.FrameTime);
         Assert.All(boarded, p => Assert.True(Scenes.Walking(p)));
         Host.Play(2.98f);
         Assert.False(level.panel.activeSelf);
-        Host.Play(0.02f);
+        Host.Play(Host.FrameTime);
         Assert.True(level.panel.activeSelf);
     }
 
